@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class LoadingUIType : MonoBehaviour 
+{
+	Service service;
+	void Awake ()
+	{
+		service = GameObject.Find("Main Camera").GetComponent<Service>();
+		service.CallUIType();
+	}
+	// Use this for initialization
+	void Start () 
+	{
+		// Gives the service three seconds to set the UI type before it is read.
+		Invoke("GotoNext",3.0f);
+	}
+
+	// Update is called once per frame
+	void Update () {
+	}
+	void GotoNext()
+	{
+		// Only values 1 and 2 pick a scene; any other value leaves this scene loaded with no
+		// retry.
+		if(GlobalValue.UITpyeAppear==1)
+			SceneManager.LoadScene("Main");
+		else if(GlobalValue.UITpyeAppear==2)
+			SceneManager.LoadScene("Main1");
+	}
+}
