@@ -301,7 +301,7 @@ namespace HopIn
         }
         public void BtnVideoAd()
         {
-            
+            service.CallVideo(Service.AcornsVideoCode);
         }
 
         public void AfterVideoAd()
@@ -414,6 +414,8 @@ namespace HopIn
             addedAcorns.SetActive(false);
             txtBestScoreEnd.text = "最高分: " + PlayerPrefs.GetInt(gameManager.strBestScore);
             txtAcornQtyEnd.text = PlayerPrefs.GetInt(gameManager.strAcorn) + "/100";
+            AccornsToAdd = acornsAfterVideoAd[Random.Range(0, acornsAfterVideoAd.Count)];
+            txtPlusAcorns.text = "+" + AccornsToAdd;
 
             // Play best score animation only if just beated record
             if (lastBestScore < PlayerPrefs.GetInt(gameManager.strBestScore))

@@ -33,8 +33,8 @@ namespace HopIn
 
         private void LateUpdate()
         {
-            // Move camera horizontally on right to keep up with Player position
-            if (gameManager.Player.transform.position.x >= lastX)
+            // Move camera horizontally on right to keep up with Player position, until game over
+            if (!QGameManager.instance.IsGameOver && gameManager.Player.transform.position.x >= lastX)
             {
                 transform.position = new Vector3(gameManager.Player.transform.position.x + QGameManager.instance.Delta, transform.position.y, transform.position.z);
                 lastX = gameManager.Player.transform.position.x;

@@ -238,9 +238,6 @@ namespace HopIn
             spriteRenPlayer.enabled = false;
             spriteRenHurtsEff.enabled = true;
             animHurtsEff.SetBool("IsHurt", true);
-            // Stops the camera following at game over; SetUpInitProperties does not turn it back
-            // on.
-            Camera.main.GetComponent<QMoveCamera>().enabled = false;
 
             QAudioManager.instance.PlayGameOver();
 
