@@ -56,11 +56,12 @@ public class Service : MonoBehaviour
     /// </summary>
     public void CallBackVideo(string code)
     {
-        if (int.Parse(code) == RewardVideoCode)
+        int watched = int.Parse(code);
+        if (watched == RewardVideoCode)
         {
             QMenuManager.instance.CallBackOnVideoIsRewardBtnClick();
         }
-        else if (int.Parse(code) == AcornsVideoCode)
+        else if (watched == AcornsVideoCode)
         {
             string strAcorn = QGameManager.instance.strAcorn;
             PlayerPrefs.SetInt(strAcorn, PlayerPrefs.GetInt(strAcorn) + QMenuManager.instance.AccornsToAdd);

@@ -16,25 +16,25 @@ public class GameTests
     {
         Play.Start("HopIn");
         Assert.Contains("Sound: Hop", Play.Do("touch", "wait 0.3"));
-        Rigidbody2D body = Play.Find("Player").GetComponent<Rigidbody2D>();
-        Assert.Null(Play.Find("TapToJump"));
+        Rigidbody2D body = GameObject.Find("Player").GetComponent<Rigidbody2D>();
+        Assert.Null(GameObject.Find("TapToJump"));
         Assert.False(body.isKinematic);
         Assert.True(body.transform.position.x > -3 && body.velocity.y < 5);
 
         Assert.Contains(" Score=2 ", Play.Do("enter AboveCircle", "enter UnderCircle"));
-        GameObject circle = Play.Find("Circle1");
+        GameObject circle = GameObject.Find("Circle1");
         Assert.False(circle.transform.Find("UnderCircle").gameObject.activeSelf);
         Assert.Equal(new Color32(255, 160, 0, 255), (Color32)circle.GetComponent<SpriteRenderer>().color);
 
         Assert.Contains(" Score=3 AcornQty=1 ", Play.Do("enter Acorn1"));
         Assert.Equal(1, PlayerPrefs.GetInt("acorns"));
-        Assert.Null(Play.Find("Acorn1"));
+        Assert.Null(GameObject.Find("Acorn1"));
         Assert.Contains("Sound: Bounce", Play.Do("hit " + CirclePartDown));
 
         string end = Play.Do("hit Line1");
         Assert.Contains("Sound: GameOver", end);
         Assert.Contains("[HopIn] PanelEnd:", end);
-        Assert.True(Play.Find("HurtsEffect").GetComponent<SpriteRenderer>().enabled);
+        Assert.True(GameObject.Find("HurtsEffect").GetComponent<SpriteRenderer>().enabled);
         Assert.NotEqual(0f, Camera.main.transform.position.y);
     }
 
@@ -54,11 +54,11 @@ public class GameTests
         Assert.Equal(0, PlayerPrefs.GetInt("BestScore"));
         round += Play.Do("wait 0.4");
         Assert.Equal(3, PlayerPrefs.GetInt("BestScore"));
-        Assert.NotNull(Play.Find("ImgBestScore"));
+        Assert.NotNull(GameObject.Find("ImgBestScore"));
         Assert.Single(Regex.Matches(round, "Sound: NewRecord"));
 
         Play.Do("hit Line1");
-        Animator animator = Play.Find("BestScoreEnd").GetComponent<Animator>();
+        Animator animator = GameObject.Find("BestScoreEnd").GetComponent<Animator>();
         Assert.Equal("最高分: 3", animator.GetComponent<Text>().text);
         Assert.True(animator.GetBool("IsNewBest"));
         Play.Do("click BtnPlay", "touch", "hit Line1");
@@ -73,13 +73,13 @@ public class GameTests
         float cameraX = Camera.main.transform.position.x;
 
         Assert.Contains("PanelGamePlay: TapToJump=Tap to hop Score=0 ", Play.Do("click BtnPlay"));
-        Assert.Equal(cameraX - 3, Play.Find("Player").transform.position.x, 3);
-        Transform circle = Play.Find("Circle1").transform;
+        Assert.Equal(cameraX - 3, GameObject.Find("Player").transform.position.x, 3);
+        Transform circle = GameObject.Find("Circle1").transform;
         Assert.Equal(2 + cameraX, circle.position.x, 3);
         Assert.True(circle.Find("UnderCircle").gameObject.activeSelf);
 
         Assert.Single(Regex.Matches(Play.Do("touch", "wait 0.5"), "Sound: Hop"));
-        Assert.Equal(Play.Find("Player").transform.position.x + 3, Camera.main.transform.position.x, 3);
+        Assert.Equal(GameObject.Find("Player").transform.position.x + 3, Camera.main.transform.position.x, 3);
         Assert.Equal(0f, Camera.main.transform.position.y);
     }
 
@@ -98,9 +98,9 @@ public class GameTests
     {
         Play.Start("HopIn");
         Play.Do("touch", "enter AboveCircle", "enter UnderCircle", "enter Acorn1", "enter LoopColliderItems");
-        Transform circle = Play.Find("Circle1").transform;
+        Transform circle = GameObject.Find("Circle1").transform;
         Assert.Equal(14f, circle.position.x, 3);
-        Assert.Equal(16f, Play.Find("Acorn1").transform.position.x, 3);
+        Assert.Equal(16f, GameObject.Find("Acorn1").transform.position.x, 3);
         Assert.True(circle.Find("UnderCircle").gameObject.activeSelf);
         Assert.Equal(Color.white, circle.GetComponent<SpriteRenderer>().color);
     }
@@ -126,8 +126,8 @@ public class GameTests
         Assert.Equal(50, PlayerPrefs.GetInt("acorns"));
 
         Play.Do("click BtnNewCharacterSelect");
-        Assert.Equal("OwlMovedEye", Play.Find("Player").GetComponent<SpriteRenderer>().sprite.name);
-        Assert.NotNull(Play.Find("Eye"));
+        Assert.Equal("OwlMovedEye", GameObject.Find("Player").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.NotNull(GameObject.Find("Eye"));
     }
 
     [Fact]
@@ -139,9 +139,9 @@ public class GameTests
         Assert.Contains("Char1(Hedgehog) Char2(BtnLocked) Lock(Lock)", Play.Do("click BtnCharacterChoose"));
 
         Assert.Contains("PanelCharacters:", Play.Do("click BtnInCharacterPanel Char2"));
-        Assert.Equal("Squirrel", Play.Find("Player").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("Squirrel", GameObject.Find("Player").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Contains("PanelEnd:", Play.Do("click BtnInCharacterPanel Char1"));
-        Assert.Equal("Hedgehog", Play.Find("Player").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("Hedgehog", GameObject.Find("Player").GetComponent<SpriteRenderer>().sprite.name);
 
         Play.Do("click BtnCharacterChoose");
         Assert.Contains("PanelEnd:", Play.Do("click BtnClose"));
@@ -153,7 +153,7 @@ public class GameTests
         Play.Start("HopIn");
         PlayerPrefs.SetString("SelectedCharacter", "OwlMovedEye");
         Play.Do("load HopIn");
-        Transform eye = Play.Find("Eye").transform;
+        Transform eye = GameObject.Find("Eye").transform;
         Vector3 center = eye.localPosition;
 
         Play.Do("touch");
@@ -173,7 +173,7 @@ public class GameTests
         Play.Start("HopIn");
         Play.Do("touch", "enter Acorn1");
         float followed = Camera.main.transform.position.x;
-        Assert.Equal(Play.Find("Player").transform.position.x + 3, followed, 3);
+        Assert.Equal(GameObject.Find("Player").transform.position.x + 3, followed, 3);
 
         Play.Do("hit " + CirclePartDown);
         Assert.Equal(followed, Camera.main.transform.position.x);

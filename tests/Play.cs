@@ -48,9 +48,4 @@ internal static class Play
         }
         return output.ToString();
     }
-
-    public static GameObject Find(string name)
-    {
-        return GameObject.Find(name);
-    }
 }

@@ -68,11 +68,11 @@ public class ServiceTests
         Play.Start("HopIn");
         PlayerPrefs.SetInt("acorns", acorns);
         Play.Do("hit Line1");
-        string shown = Play.Find("PlusAcornsVideoAd").GetComponent<Text>().text;
+        string shown = GameObject.Find("PlusAcornsVideoAd").GetComponent<Text>().text;
 
         string watched = Play.Do("click BtnVideoAd");
         Assert.Contains("Android: video 22 played", watched);
-        Assert.Null(Play.Find("BtnVideoAd"));
+        Assert.Null(GameObject.Find("BtnVideoAd"));
         Assert.Equal(acorns + int.Parse(shown.Substring(1)) - (unlocks ? 100 : 0), PlayerPrefs.GetInt("acorns"));
         Assert.Equal(!unlocks, watched.Contains("AddedAcorns=" + shown + " "));
     }

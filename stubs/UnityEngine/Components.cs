@@ -48,12 +48,9 @@ namespace UnityEngine
     /// </summary>
     public class Collision2D
     {
-        public Collision2D(Collider2D collider)
-        {
-            this.collider = collider;
-        }
+        public Collision2D(Collider2D collider) => this.collider = collider;
 
-        public Collider2D collider { get; private set; }
+        public Collider2D collider { get; }
     }
 
     /// <summary>
@@ -85,15 +82,9 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public void SetBool(string name, bool value)
-        {
-            bools[name] = value;
-        }
+        public void SetBool(string name, bool value) => bools[name] = value;
 
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool value) && value;
-        }
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
     }
 
     /// <summary>
@@ -101,10 +92,7 @@ namespace UnityEngine
     /// </summary>
     public class Camera : Behaviour
     {
-        public static Camera main
-        {
-            get { return Engine.ActiveComponents().OfType<Camera>().FirstOrDefault(); }
-        }
+        public static Camera main => Engine.ActiveComponents().OfType<Camera>().FirstOrDefault();
     }
 
     /// <summary>
@@ -128,10 +116,7 @@ namespace UnityEngine
     /// </summary>
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void Log(object message) => Console.WriteLine(message);
     }
 
     /// <summary>
@@ -141,15 +126,9 @@ namespace UnityEngine
     {
         public static int targetFrameRate { get; set; }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
+        public static bool isEditor => false;
 
-        public static void OpenURL(string url)
-        {
-            Console.WriteLine("Opening " + url);
-        }
+        public static void OpenURL(string url) => Console.WriteLine("Opening " + url);
     }
 
     /// <summary>
@@ -159,30 +138,15 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-        public static int GetInt(string key)
-        {
-            return values.TryGetValue(key, out object value) ? (int)value : 0;
-        }
+        public static int GetInt(string key) => values.TryGetValue(key, out object value) ? (int)value : 0;
 
-        public static void SetInt(string key, int value)
-        {
-            values[key] = value;
-        }
+        public static void SetInt(string key, int value) => values[key] = value;
 
-        public static string GetString(string key)
-        {
-            return values.TryGetValue(key, out object value) ? (string)value : string.Empty;
-        }
+        public static string GetString(string key) => values.TryGetValue(key, out object value) ? (string)value : string.Empty;
 
-        public static void SetString(string key, string value)
-        {
-            values[key] = value;
-        }
+        public static void SetString(string key, string value) => values[key] = value;
 
-        public static void DeleteAll()
-        {
-            values.Clear();
-        }
+        public static void DeleteAll() => values.Clear();
     }
 
     /// <summary>
@@ -193,15 +157,9 @@ namespace UnityEngine
     {
         private readonly object target;
 
-        public AndroidJavaObject(object target)
-        {
-            this.target = target;
-        }
+        public AndroidJavaObject(object target) => this.target = target;
 
-        public void Call(string methodName, params object[] args)
-        {
-            target.GetType().GetMethod(methodName).Invoke(target, args);
-        }
+        public void Call(string methodName, params object[] args) => target.GetType().GetMethod(methodName).Invoke(target, args);
     }
 
     /// <summary>
@@ -216,10 +174,7 @@ namespace UnityEngine
             type = AppDomain.CurrentDomain.GetAssemblies().Select(assembly => assembly.GetType(className)).First(found => found != null);
         }
 
-        public T GetStatic<T>(string fieldName) where T : AndroidJavaObject
-        {
-            return (T)new AndroidJavaObject(type.GetField(fieldName).GetValue(null));
-        }
+        public T GetStatic<T>(string fieldName) where T : AndroidJavaObject => (T)new AndroidJavaObject(type.GetField(fieldName).GetValue(null));
     }
 }
 

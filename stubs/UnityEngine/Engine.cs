@@ -45,15 +45,9 @@ namespace UnityEngine
             WakeUp();
         }
 
-        public static void PressKey(KeyCode key)
-        {
-            keysDown.Add(key);
-        }
+        public static void PressKey(KeyCode key) => keysDown.Add(key);
 
-        public static void BeginTouch()
-        {
-            touchBegan = true;
-        }
+        public static void BeginTouch() => touchBegan = true;
 
         /// <summary>
         /// One frame: physics, Update, due coroutines, LateUpdate; a scene asked for loads at its end.
@@ -96,15 +90,9 @@ namespace UnityEngine
             }
         }
 
-        internal static List<Component> ActiveComponents()
-        {
-            return objects.Where(obj => obj.activeInHierarchy).SelectMany(obj => obj.components).ToList();
-        }
+        internal static List<Component> ActiveComponents() => objects.Where(obj => obj.activeInHierarchy).SelectMany(obj => obj.components).ToList();
 
-        private static IEnumerable<MonoBehaviour> Behaviours()
-        {
-            return ActiveComponents().OfType<MonoBehaviour>();
-        }
+        private static IEnumerable<MonoBehaviour> Behaviours() => ActiveComponents().OfType<MonoBehaviour>();
 
         private static void WakeUp()
         {
@@ -139,10 +127,7 @@ namespace UnityEngine
     /// </summary>
     public static class Time
     {
-        public static float deltaTime
-        {
-            get { return 1f / 60f; }
-        }
+        public static float deltaTime => 1f / 60f;
     }
 
     /// <summary>
@@ -152,10 +137,7 @@ namespace UnityEngine
     {
         internal readonly float seconds;
 
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
     public enum KeyCode { Space, D, Escape }
@@ -175,20 +157,11 @@ namespace UnityEngine
     /// </summary>
     public static class Input
     {
-        public static int touchCount
-        {
-            get { return Engine.touchBegan ? 1 : 0; }
-        }
+        public static int touchCount => Engine.touchBegan ? 1 : 0;
 
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return Engine.keysDown.Contains(key);
-        }
+        public static bool GetKeyDown(KeyCode key) => Engine.keysDown.Contains(key);
 
-        public static Touch GetTouch(int index)
-        {
-            return new Touch { phase = TouchPhase.Began };
-        }
+        public static Touch GetTouch(int index) => new Touch { phase = TouchPhase.Began };
     }
 }
 
@@ -199,9 +172,6 @@ namespace UnityEngine.SceneManagement
     /// </summary>
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName)
-        {
-            Engine.pendingScene = sceneName;
-        }
+        public static void LoadScene(string sceneName) => Engine.pendingScene = sceneName;
     }
 }

@@ -11,7 +11,9 @@ namespace UnityEngine
     /// <summary>
     /// Base of every engine object; one destroyed with its scene compares equal to null.
     /// </summary>
+#pragma warning disable CS0660, CS0661
     public class Object
+#pragma warning restore CS0660, CS0661
     {
         internal bool destroyed;
 
@@ -24,25 +26,9 @@ namespace UnityEngine
             return aIsNull || bIsNull ? aIsNull && bIsNull : ReferenceEquals(a, b);
         }
 
-        public static bool operator !=(Object a, Object b)
-        {
-            return !(a == b);
-        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public override bool Equals(object other)
-        {
-            return other is Object && this == (Object)other;
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return Engine.ActiveComponents().OfType<T>().ToArray();
-        }
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.ActiveComponents().OfType<T>().ToArray();
     }
 
     /// <summary>
@@ -67,40 +53,19 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public bool activeSelf
-        {
-            get { return active; }
-        }
+        public bool activeSelf => active;
 
-        public bool activeInHierarchy
-        {
-            get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
+        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public void SetActive(bool value)
-        {
-            active = value;
-        }
+        public void SetActive(bool value) => active = value;
 
-        public Component AddComponent(Type type)
-        {
-            return Attach((Component)Activator.CreateInstance(type));
-        }
+        public Component AddComponent(Type type) => Attach((Component)Activator.CreateInstance(type));
 
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public T GetComponent<T>()
-        {
-            return components.OfType<T>().FirstOrDefault();
-        }
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public static GameObject Find(string name)
-        {
-            return Engine.objects.FirstOrDefault(obj => obj.name == name && obj.activeInHierarchy);
-        }
+        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(obj => obj.name == name && obj.activeInHierarchy);
 
         /// <summary>
         /// Calls the method of that name, private too, on each behaviour of this object.
@@ -128,21 +93,15 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
 
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
+        public Transform transform => gameObject.transform;
 
         public override string name
         {
-            get { return gameObject.name; }
-            set { gameObject.name = value; }
+            get => gameObject.name;
+            set => gameObject.name = value;
         }
 
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
     /// <summary>
@@ -155,19 +114,16 @@ namespace UnityEngine
         private Transform parentTransform;
 
         public Vector3 localPosition { get; set; }
-        public Quaternion rotation { get; set; } = Quaternion.identity;
+        public Quaternion rotation { get; set; }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-        }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         /// <summary>
         /// Setting it keeps the world position, as in the engine.
         /// </summary>
         public Transform parent
         {
-            get { return parentTransform; }
+            get => parentTransform;
             set
             {
                 Vector3 worldPosition = position;
@@ -180,24 +136,15 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
-            set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+            get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
+            set => localPosition = parentTransform == null ? value : value - parentTransform.position;
         }
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
+        public Transform GetChild(int index) => children[index];
 
-        public Transform Find(string childName)
-        {
-            return children.FirstOrDefault(child => child.name == childName);
-        }
+        public Transform Find(string childName) => children.FirstOrDefault(child => child.name == childName);
 
-        public IEnumerator GetEnumerator()
-        {
-            return children.GetEnumerator();
-        }
+        public IEnumerator GetEnumerator() => children.GetEnumerator();
     }
 
     /// <summary>
@@ -224,20 +171,11 @@ namespace UnityEngine
         internal bool awoken;
         internal bool started;
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
+        public static void print(object message) => Debug.Log(message);
 
-        public void StartCoroutine(IEnumerator routine)
-        {
-            Engine.StartRoutine(routine);
-        }
+        public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(routine);
 
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(CallAfter(methodName, time));
-        }
+        public void Invoke(string methodName, float time) => StartCoroutine(CallAfter(methodName, time));
 
         internal void Call(string methodName, object value = null)
         {

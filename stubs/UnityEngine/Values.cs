@@ -35,85 +35,45 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero
-        {
-            get { return new Vector3(0, 0, 0); }
-        }
+        public static Vector3 zero => new Vector3(0, 0, 0);
 
-        public static Vector3 operator +(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        }
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
-        public static Vector3 operator -(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
+        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 
-        public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
+        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
-        public override string ToString()
-        {
-            return FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
-        }
+        public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
     }
 
     /// <summary>
-    /// A rotation; only rotations about z are made, which is all a 2D game needs.
+    /// A rotation about z, which is all a 2D game makes.
     /// </summary>
     public struct Quaternion
     {
-        public float x;
-        public float y;
         public float z;
         public float w;
-
-        public Quaternion(float x, float y, float z, float w)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
-        }
-
-        public static Quaternion identity
-        {
-            get { return new Quaternion(0, 0, 0, 1); }
-        }
 
         /// <summary>
         /// The angles in degrees, z in [0, 360).
         /// </summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float degrees = (float)(2 * Math.Atan2(z, w) * 180 / Math.PI);
-                return new Vector3(0, 0, (degrees % 360 + 360) % 360);
-            }
-        }
+        public Vector3 eulerAngles => new Vector3(0, 0, (float)((Math.Atan2(z, w) * 360 / Math.PI + 360) % 360));
 
-        public static Quaternion Euler(Vector3 euler)
-        {
-            return Euler(euler.x, euler.y, euler.z);
-        }
+        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
         public static Quaternion Euler(float x, float y, float z)
         {
             double half = z * Math.PI / 360;
-            return new Quaternion(0, 0, (float)Math.Sin(half), (float)Math.Cos(half));
+            return new Quaternion { z = (float)Math.Sin(half), w = (float)Math.Cos(half) };
         }
 
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
         {
             t = Math.Clamp(t, 0f, 1f);
-            float lz = a.z + (b.z - a.z) * t;
-            float lw = a.w + (b.w - a.w) * t;
-            float length = (float)Math.Sqrt(lz * lz + lw * lw);
-            return new Quaternion(0, 0, lz / length, lw / length);
+            float z = a.z + (b.z - a.z) * t;
+            float w = a.w + (b.w - a.w) * t;
+            float length = (float)Math.Sqrt(z * z + w * w);
+            return new Quaternion { z = z / length, w = w / length };
         }
     }
 
@@ -135,20 +95,11 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public static Color white
-        {
-            get { return new Color(1, 1, 1, 1); }
-        }
+        public static Color white => new Color(1, 1, 1, 1);
 
-        public static implicit operator Color32(Color c)
-        {
-            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-        }
+        public static implicit operator Color32(Color c) => new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
 
-        private static byte ToByte(float channel)
-        {
-            return (byte)Math.Round(Math.Clamp(channel, 0f, 1f) * 255);
-        }
+        private static byte ToByte(float channel) => (byte)Math.Round(Math.Clamp(channel, 0f, 1f) * 255);
     }
 
     /// <summary>
@@ -169,10 +120,7 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public static implicit operator Color(Color32 c)
-        {
-            return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        }
+        public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
     }
 
     /// <summary>
@@ -180,10 +128,7 @@ namespace UnityEngine
     /// </summary>
     public static class Mathf
     {
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
-        }
+        public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
     }
 
     /// <summary>
@@ -207,14 +152,8 @@ namespace UnityEngine
             }
         }
 
-        public static int Range(int minInclusive, int maxExclusive)
-        {
-            return generator.Next(minInclusive, maxExclusive);
-        }
+        public static int Range(int minInclusive, int maxExclusive) => generator.Next(minInclusive, maxExclusive);
 
-        private static float Next()
-        {
-            return (float)(generator.NextDouble() * 2 - 1);
-        }
+        private static float Next() => (float)(generator.NextDouble() * 2 - 1);
     }
 }
