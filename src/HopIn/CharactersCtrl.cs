@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace HopIn
@@ -40,10 +41,11 @@ namespace HopIn
         private void ShowCharacter()
         {
             string selected = PlayerPrefs.GetString(gameManager.strSelectedCharacter);
-            Sprite character = GetComponent<QMenuManager>().characterSprites.Find(sprite => sprite.name == selected);
+            List<Sprite> characterSprites = GetComponent<QMenuManager>().characterSprites;
+            Sprite character = characterSprites.Find(sprite => sprite.name == selected);
             if (character == null)
             {
-                character = GetComponent<QMenuManager>().characterSprites[0];
+                character = characterSprites[0];
             }
 
             player.GetComponent<SpriteRenderer>().sprite = character;
