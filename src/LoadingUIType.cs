@@ -22,11 +22,13 @@ public class LoadingUIType : MonoBehaviour
 	}
 	void GotoNext()
 	{
-		// Only values 1 and 2 pick a scene; any other value leaves this scene loaded with no
-		// retry.
+		// Only values 1 and 2 pick a scene; until the service sets one, this reads it again each
+		// second.
 		if(GlobalValue.UITpyeAppear==1)
 			SceneManager.LoadScene("Main");
 		else if(GlobalValue.UITpyeAppear==2)
 			SceneManager.LoadScene("Main1");
+		else
+			Invoke("GotoNext",1.0f);
 	}
 }

@@ -47,13 +47,13 @@ public class GameTests
     }
 
     [Fact]
-    public void BeatingTheBestScoreShowsTheRecordAndSavesItAfterAPause()
+    public void BeatingTheBestScoreSavesItAndShowsTheRecordAfterAPause()
     {
         Play.Start("HopIn");
         string round = Play.Do("touch", "enter AboveCircle", "enter UnderCircle", "enter Acorn1");
-        Assert.Equal(0, PlayerPrefs.GetInt("BestScore"));
-        round += Play.Do("wait 0.4");
         Assert.Equal(3, PlayerPrefs.GetInt("BestScore"));
+        Assert.Null(GameObject.Find("ImgBestScore"));
+        round += Play.Do("wait 0.4");
         Assert.NotNull(GameObject.Find("ImgBestScore"));
         Assert.Single(Regex.Matches(round, "Sound: NewRecord"));
 

@@ -20,6 +20,15 @@ public class ServiceTests
     }
 
     [Fact]
+    public void TheLoadingSceneWaitsForALateUiType()
+    {
+        Play.Start("Loading", "0");
+        Assert.Contains("[Loading]", Play.Do("wait 3"));
+        GameObject.Find("Main Camera").SendMessage("CallBackUIType", "2,1,1");
+        Assert.Contains("[Main1]", Play.Do("wait 1"));
+    }
+
+    [Fact]
     public void EscapeInHopInLoadsMain()
     {
         Play.Start("HopIn");

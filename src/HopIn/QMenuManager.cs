@@ -364,10 +364,11 @@ namespace HopIn
             gameManager.Score += addedScore;
             txtScore.text = string.Empty + gameManager.Score;
 
-            // Compared with the saved best, which WaitAndShowNewRecord updates; each point scored
-            // in the 0.4 s before that save starts another coroutine.
+            // A new best is saved at once, so the end panel reads it; WaitAndShowNewRecord shows it
+            // 0.4 s later.
             if (gameManager.Score > PlayerPrefs.GetInt(gameManager.strBestScore))
             {
+                PlayerPrefs.SetInt(gameManager.strBestScore, gameManager.Score);
                 StartCoroutine(WaitAndShowNewRecord(0.4f));
             }
 
@@ -384,8 +385,6 @@ namespace HopIn
             yield return new WaitForSeconds(waitTime);
             // Counts record hits in this round so the new-record sound plays only on the first.
             bestScoreTimesHit++;
-
-            PlayerPrefs.SetInt(gameManager.strBestScore, gameManager.Score);
 
             imgBestScore.SetActive(true);
 

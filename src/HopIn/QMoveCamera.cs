@@ -20,10 +20,11 @@ namespace HopIn
         {
             gameManager = QGameManager.instance;
 
-            // Disables the follow script when there is no player; Start still reads Player below.
+            // Disables the follow script when there is no player.
             if (gameManager.Player == null)
             {
                 GetComponent<QMoveCamera>().enabled = false;
+                return;
             }
 
             orgPos = transform.position;
