@@ -18,14 +18,14 @@ public class BackManager : MonoBehaviour
 
     public void OnBackBtnClick()
     {
-        // Called before reading UITpyeAppear, which picks the menu scene; with any other value the
+        // Called before reading UITypeAppear, which picks the menu scene; with any other value the
         // button does nothing.
-        Modules.eventSystem.CallUIType();
-        if (GlobalValue.UITpyeAppear == 1)
+        Modules.service.CallUIType();
+        if (GlobalValue.UITypeAppear == 1)
         { 
         SceneManager.LoadScene("Main");
         }
-        else if (GlobalValue.UITpyeAppear == 2)
+        else if (GlobalValue.UITypeAppear == 2)
         {
             SceneManager.LoadScene("Main2");
         }

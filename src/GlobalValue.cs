@@ -4,7 +4,7 @@
 /// </summary>
 public static class GlobalValue
 {
-    public static int UITpyeAppear;
+    public static int UITypeAppear;
     public static int CommentAppear;
     public static int VideoAppear;
 }

@@ -24,9 +24,9 @@ public class LoadingUIType : MonoBehaviour
 	{
 		// Only values 1 and 2 pick a scene; until the service sets one, this reads it again each
 		// second.
-		if(GlobalValue.UITpyeAppear==1)
+		if(GlobalValue.UITypeAppear==1)
 			SceneManager.LoadScene("Main");
-		else if(GlobalValue.UITpyeAppear==2)
+		else if(GlobalValue.UITypeAppear==2)
 			SceneManager.LoadScene("Main1");
 		else
 			Invoke("GotoNext",1.0f);

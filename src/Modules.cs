@@ -3,5 +3,5 @@
 /// </summary>
 public static class Modules
 {
-    public static Service eventSystem;
+    public static Service service;
 }

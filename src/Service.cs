@@ -17,7 +17,7 @@ public class Service : MonoBehaviour
 
     private void Awake()
     {
-        Modules.eventSystem = this;
+        Modules.service = this;
     }
 
     public void CallUIType()
@@ -46,7 +46,7 @@ public class Service : MonoBehaviour
     public void CallBackUIType(string settings)
     {
         string[] values = settings.Split(',');
-        GlobalValue.UITpyeAppear = int.Parse(values[0]);
+        GlobalValue.UITypeAppear = int.Parse(values[0]);
         GlobalValue.CommentAppear = int.Parse(values[1]);
         GlobalValue.VideoAppear = int.Parse(values[2]);
     }
@@ -64,7 +64,7 @@ public class Service : MonoBehaviour
         else if (watched == AcornsVideoCode)
         {
             string strAcorn = QGameManager.instance.strAcorn;
-            PlayerPrefs.SetInt(strAcorn, PlayerPrefs.GetInt(strAcorn) + QMenuManager.instance.AccornsToAdd);
+            PlayerPrefs.SetInt(strAcorn, PlayerPrefs.GetInt(strAcorn) + QMenuManager.instance.AcornsToAdd);
             QMenuManager.instance.AfterVideoAd();
         }
     }

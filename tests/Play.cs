@@ -20,7 +20,7 @@ internal static class Play
         Environment.SetEnvironmentVariable("HOPIN_UI_TYPE", uiType);
         Environment.SetEnvironmentVariable("HOPIN_COMMENT", commentAppear);
         Environment.SetEnvironmentVariable("HOPIN_VIDEO", videoAppear);
-        GlobalValue.UITpyeAppear = GlobalValue.CommentAppear = GlobalValue.VideoAppear = 0;
+        GlobalValue.UITypeAppear = GlobalValue.CommentAppear = GlobalValue.VideoAppear = 0;
         PlayerPrefs.DeleteAll();
         Program.Start(sceneName);
     }

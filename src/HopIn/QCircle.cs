@@ -34,7 +34,7 @@ namespace HopIn
             spriteRenCircle.color = initColor;
         }
 
-        public void CirleColorChange()
+        public void CircleColorChange()
         {
             spriteRenCircle.color = QGameManager.instance.generalColor;
         }

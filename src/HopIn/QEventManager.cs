@@ -9,7 +9,7 @@ namespace HopIn
     public class QEventManager : MonoBehaviour
     {
         private Looper looper;
-        private QMenuManager menuManeger;
+        private QMenuManager menuManager;
         private QGameManager gameManager;
         private QMovePlayer moveBall;
         private QMoveCamera moveCamera;
@@ -21,7 +21,7 @@ namespace HopIn
             // Looper, menu, audio and character components must sit on this same GameObject,
             // otherwise GetComponent returns null and OnEnable throws.
             looper = GetComponent<Looper>();
-            menuManeger = GetComponent<QMenuManager>();
+            menuManager = GetComponent<QMenuManager>();
             gameManager = GetComponent<QGameManager>();
             audioManager = GetComponent<QAudioManager>();
             // Reads gameManager fields in Awake, so mainCamera and Player must already be assigned
@@ -33,10 +33,10 @@ namespace HopIn
 
         private void OnEnable()
         {
-            QMovePlayer.OnLoopItemps += looper.NewLoopObjPos;
+            QMovePlayer.OnLoopItems += looper.NewLoopObjPos;
 
-            QMovePlayer.OnScoreUp += menuManeger.ShowScore;
-            QMovePlayer.OnGameOver += menuManeger.ShowGameOverMenu;
+            QMovePlayer.OnScoreUp += menuManager.ShowScore;
+            QMovePlayer.OnGameOver += menuManager.ShowGameOverMenu;
             QMovePlayer.OnGameOver += looper.GameOver;
             QMovePlayer.OnGameOver += moveCamera.ShakeCamera;
 
@@ -59,11 +59,11 @@ namespace HopIn
 
         private void OnDisable()
         {
-            QMovePlayer.OnLoopItemps -= looper.NewLoopObjPos;
+            QMovePlayer.OnLoopItems -= looper.NewLoopObjPos;
 
-            QMovePlayer.OnScoreUp -= menuManeger.ShowScore;
+            QMovePlayer.OnScoreUp -= menuManager.ShowScore;
             QMovePlayer.OnHop -= charCtrl.Hop;
-            QMovePlayer.OnGameOver -= menuManeger.ShowGameOverMenu;
+            QMovePlayer.OnGameOver -= menuManager.ShowGameOverMenu;
             QMovePlayer.OnGameOver -= looper.GameOver;
             QMovePlayer.OnGameOver -= moveCamera.ShakeCamera;
 

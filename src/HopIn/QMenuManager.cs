@@ -59,9 +59,9 @@ namespace HopIn
         public Service maincamera;
         
         List<int> acornsAfterVideoAd = new List<int>();
-        List<GameObject> chidPanelChar = new List<GameObject>();
+        List<GameObject> childPanelChar = new List<GameObject>();
 
-        public int AccornsToAdd { get; private set; }
+        public int AcornsToAdd { get; private set; }
 
         private readonly string strBestScoreAnim = "IsNewBest";
 
@@ -98,7 +98,7 @@ namespace HopIn
             {
                 if (child.name.Contains("Char"))
                 {
-                    chidPanelChar.Add(child.gameObject);
+                    childPanelChar.Add(child.gameObject);
                 }
             }
 
@@ -229,17 +229,17 @@ namespace HopIn
 
         /// <summary>
         /// Indexes characterSprites with the child index, so characterSprites needs at least as
-        /// many entries as chidPanelChar.
+        /// many entries as childPanelChar.
         /// </summary>
         public void ShowUnlockCharacter()
         {
-            for (int i = 0; i < chidPanelChar.Count; i++)
+            for (int i = 0; i < childPanelChar.Count; i++)
             {
                 if (PlayerPrefsX.GetBool(gameManager.strIsEarned + characterSprites[i].name))
                 {
-                    chidPanelChar[i].transform.GetChild(0).gameObject.SetActive(false);
+                    childPanelChar[i].transform.GetChild(0).gameObject.SetActive(false);
 
-                    Image imgChar = chidPanelChar[i].GetComponent<Image>();
+                    Image imgChar = childPanelChar[i].GetComponent<Image>();
                     imgChar.color = Color.white;
                     imgChar.sprite = characterSprites[i];
                 }
@@ -316,8 +316,8 @@ namespace HopIn
             if (!btnNewCharacter.activeInHierarchy)
             {
                 addedAcorns.SetActive(true);
-                print("After AccornsToAdd-> " + AccornsToAdd);
-                txtAddedAcorns.text = "+" + AccornsToAdd;
+                print("After AcornsToAdd-> " + AcornsToAdd);
+                txtAddedAcorns.text = "+" + AcornsToAdd;
             }
         }
 
@@ -413,8 +413,8 @@ namespace HopIn
             addedAcorns.SetActive(false);
             txtBestScoreEnd.text = "最高分: " + PlayerPrefs.GetInt(gameManager.strBestScore);
             txtAcornQtyEnd.text = PlayerPrefs.GetInt(gameManager.strAcorn) + "/100";
-            AccornsToAdd = acornsAfterVideoAd[Random.Range(0, acornsAfterVideoAd.Count)];
-            txtPlusAcorns.text = "+" + AccornsToAdd;
+            AcornsToAdd = acornsAfterVideoAd[Random.Range(0, acornsAfterVideoAd.Count)];
+            txtPlusAcorns.text = "+" + AcornsToAdd;
 
             // Play best score animation only if just beated record
             if (lastBestScore < PlayerPrefs.GetInt(gameManager.strBestScore))

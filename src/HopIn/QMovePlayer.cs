@@ -27,7 +27,7 @@ namespace HopIn
         private int tapCount;
 
         public delegate void GamePlayAction();
-        public static event GamePlayAction OnLoopItemps;
+        public static event GamePlayAction OnLoopItems;
         public static event GamePlayAction OnHop;
 
         public delegate void GlobalGameAction();
@@ -193,8 +193,8 @@ namespace HopIn
             }
             else if (other.name.Contains("LoopColliderItems"))
             {
-                if (OnLoopItemps != null)
-                    OnLoopItemps();
+                if (OnLoopItems != null)
+                    OnLoopItems();
             }
             else if (other.name.Contains("Acorn"))
             {
@@ -255,9 +255,9 @@ namespace HopIn
 
             QAudioManager.instance.PlayInCircle();
 
-            QCircle plusGiveGod = circleObj.transform.parent.gameObject.GetComponent<QCircle>();
-            plusGiveGod.Hide();
-            plusGiveGod.CirleColorChange();
+            QCircle circle = circleObj.transform.parent.gameObject.GetComponent<QCircle>();
+            circle.Hide();
+            circle.CircleColorChange();
             // Clears the direction so the next circle starts a new crossing.
             BallFlyTo = Direction.None;
             canPlay = true;
