@@ -203,7 +203,7 @@ namespace HopIn
         public void OnVideoIsRewardBtnClick()
 
         {
-            service.CallVideo(21);
+            service.CallVideo(Service.RewardVideoCode);
 
         }
        
@@ -212,8 +212,7 @@ namespace HopIn
         public void UpdatextAcornQty()
         {
             txtAcornQty.text = string.Empty + PlayerPrefs.GetInt(gameManager.strAcorn);
-            // The "/100" matches the 100 acorns Check4NewCharacter subtracts per unlock.
-            txtAcornQtyEnd.text = PlayerPrefs.GetInt(gameManager.strAcorn) + "/100";
+            txtAcornQtyEnd.text = PlayerPrefs.GetInt(gameManager.strAcorn) + "/" + priceForOneCharacter;
         }
         public void CallBackOnVideoIsRewardBtnClick()
         {
@@ -412,7 +411,7 @@ namespace HopIn
             PanelsActivity(false, true, false);
             addedAcorns.SetActive(false);
             txtBestScoreEnd.text = "最高分: " + PlayerPrefs.GetInt(gameManager.strBestScore);
-            txtAcornQtyEnd.text = PlayerPrefs.GetInt(gameManager.strAcorn) + "/100";
+            txtAcornQtyEnd.text = PlayerPrefs.GetInt(gameManager.strAcorn) + "/" + priceForOneCharacter;
             AcornsToAdd = acornsAfterVideoAd[Random.Range(0, acornsAfterVideoAd.Count)];
             txtPlusAcorns.text = "+" + AcornsToAdd;
 
@@ -449,9 +448,7 @@ namespace HopIn
 
                     btnNewCharacter.SetActive(true);
                     imgNewCharacter.sprite = characterSprites[i];
-                    // Subtracts a fixed 100 rather than priceForOneCharacter, so both must stay
-                    // equal.
-                    PlayerPrefs.SetInt(gameManager.strAcorn, PlayerPrefs.GetInt(gameManager.strAcorn) - 100);
+                    PlayerPrefs.SetInt(gameManager.strAcorn, PlayerPrefs.GetInt(gameManager.strAcorn) - priceForOneCharacter);
                     btnVideoAdd.SetActive(false);
                 }
             }
